@@ -75,7 +75,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern void* EncodePointer(void* _Ptr);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("KERNEL32.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
@@ -84,7 +84,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void* AllocateMemory(ulong p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("MSVCP140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void __ExceptionPtrDestroy(void* p0);
@@ -94,11 +94,11 @@ internal partial class Module1
 	internal unsafe static extern void delete(void* p0, ulong p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("MSVCP140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void __ExceptionPtrCopy(void* p0, void* p1);
@@ -112,38 +112,38 @@ internal partial class Module1
 	internal unsafe static extern void FreeMemory(void* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void __std_exception_destroy(__std_exception_data* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern uint waveOutMessage(HWAVEOUT__* p0, uint p1, ulong p2, ulong p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern uint waveInMessage(HWAVEIN__* p0, uint p1, ulong p2, ulong p3);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern uint waveOutGetDevCapsW(ulong p0, tagWAVEOUTCAPSW* p1, uint p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern uint waveOutGetNumDevs();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern uint waveInGetDevCapsW(ulong p0, tagWAVEINCAPSW* p1, uint p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern uint waveInGetNumDevs();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -151,51 +151,51 @@ internal partial class Module1
 	internal unsafe static extern void* @new(ulong p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern uint mmioClose(HMMIO__* p0, uint p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern uint mmioAscend(HMMIO__* p0, _MMCKINFO* p1, uint p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int mmioWrite(HMMIO__* p0, sbyte* p1, int p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal unsafe static extern uint mmioCreateChunk(HMMIO__* p0, _MMCKINFO* p1, uint p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("WINMM.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal unsafe static extern HMMIO__* mmioOpenW(char* p0, _MMIOINFO* p1, uint p2);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern int __CxxQueryExceptionSize();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int __CxxDetectRethrow(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
@@ -219,15 +219,15 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void ReportError(sbyte* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void _invalid_parameter_noinfo_noreturn();
@@ -321,17 +321,17 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void* _getFiberPtrId();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void _cexit();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("KERNEL32.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void Sleep(uint p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void abort();
@@ -340,22 +340,22 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void __security_init_cookie();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void** __current_exception_context();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("ucrtbase.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern void terminate();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void** __current_exception();

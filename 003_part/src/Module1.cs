@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using VelteDor;
 
-internal class Module1
+internal partial class Module1
 {
 	internal static void InvokeStartDecodeCallback(long cbId)
 	{
