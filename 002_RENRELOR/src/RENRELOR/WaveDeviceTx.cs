@@ -4,13 +4,32 @@ using System.Runtime.InteropServices;
 namespace RENRELOR
 {
     /// <summary>
-    /// Nothing in this class sets m_impl, so unless it is assigned elsewhere it stays zero.
+    /// Owns a native transmitter built in unmanaged memory by Open; m_impl is zero until then.
     /// </summary>
     public class WaveDeviceTx : IDisposable
     {
         ~WaveDeviceTx()
         {
             Dispose(false);
+        }
+
+        public bool Open(uint deviceIndex, uint channel)
+        {
+            // Any previous transmitter is destroyed and freed first.
+            DestroyImpl();
+
+            IntPtr pImpl = Marshal.AllocHGlobal(SizeOfImpl);
+            try
+            {
+                m_impl = devtx_impl_new(pImpl);
+            }
+            catch (Exception)
+            {
+                Marshal.FreeHGlobal(pImpl);
+                throw;
+            }
+
+            return devtx_impl_open(m_impl, deviceIndex, channel);
         }
 
         /// <summary>
@@ -127,6 +146,13 @@ namespace RENRELOR
         }
 
         [DllImport("XDSoundDevice.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr devtx_impl_new(IntPtr pImpl);
+
+        [DllImport("XDSoundDevice.dll", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.U1)]
+        private static extern bool devtx_impl_open(IntPtr pImpl, uint deviceIndex, uint channel);
+
+        [DllImport("XDSoundDevice.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern void devtx_impl_destroy(IntPtr pImpl);
 
         [DllImport("XDSoundDevice.dll", CallingConvention = CallingConvention.Cdecl)]
@@ -156,6 +182,11 @@ namespace RENRELOR
 
         [DllImport("XDSoundDevice.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern void devtx_impl_setSamplesPerSecond(IntPtr pImpl, uint value);
+
+        /// <summary>
+        /// Byte size of the block passed to devtx_impl_new, as Module1.DeleteTx frees.
+        /// </summary>
+        private const int SizeOfImpl = 16;
 
         private IntPtr m_impl;
         private SoundBeginEnd m_soundCallback;
