@@ -48,8 +48,6 @@ void devplay_impl_destroy(void *impl)
 bool devplay_impl_open(void *impl, unsigned deviceIndex, unsigned channel, void *sink)
 {
     Player *p = ((PlayerImpl *)impl)->p;
-    if (sink == NULL)
-        return false;
     p->deviceIndex = deviceIndex;
     p->channel = channel;
     p->sink = sink;
