@@ -7,7 +7,7 @@ using System.Diagnostics;
 using System.Threading;
 using RENRELOR;
 using XD.impl;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {
@@ -52,7 +52,7 @@ internal partial class Module1
 	internal unsafe static void* ManagedObjectHandle;
 
 	/// <summary>
-	/// Counts nested InitializeLock calls. agi runs when it returns to zero.
+	/// Counts nested InitializeLock calls. ClearLockObject runs when it returns to zero.
 	/// </summary>
 	[FixedAddressValueType]
 	internal static int LockRecursionCount;
@@ -553,13 +553,13 @@ internal partial class Module1
 
 	internal unsafe static void DestroyWriter(WaveWriterImpl* _Obj)
 	{
-		yh(_Obj);
+		WriterDestroy(_Obj);
 	}
 
 	internal unsafe static void* DeleteWriter(WaveWriterImpl* i, uint A_0)
 	{
-		yh(i);
-		// yh runs in every case. Bit 0 of A_0 additionally frees the 48-byte object, and without
+		WriterDestroy(i);
+		// WriterDestroy runs in every case. Bit 0 of A_0 additionally frees the 48-byte object, and without
 		// it the memory stays with the caller.
 		if ((A_0 & 1) != 0)
 		{
@@ -570,7 +570,7 @@ internal partial class Module1
 
 	internal unsafe static void ConstructWriter(WaveWriterImpl* _Obj, std.bh* i, int* p)
 	{
-		yg(_Obj, i, (uint)(*p));
+		WriterConstruct(_Obj, i, (uint)(*p));
 	}
 
 	internal unsafe static void* GetDeleter(std._Ref_count_base* i, type_info* A_0)
@@ -671,11 +671,11 @@ internal partial class Module1
 	internal unsafe static void* AllocateBytes(ulong _Bytes)
 	{
 		void* result;
-		// Requests of 4096 bytes or more go through aak, a request of zero returns null without
+		// Requests of 4096 bytes or more go through AllocateLarge, a request of zero returns null without
 		// allocating, and all other sizes use @new.
 		if (_Bytes >= 4096)
 		{
-			result = aak(_Bytes);
+			result = AllocateLarge(_Bytes);
 		}
 		else
 		{
@@ -693,29 +693,29 @@ internal partial class Module1
 
 	internal static ulong GetByteCount(ulong _Count)
 	{
-		// Counts above long.MaxValue call aan first. Each char is 2 bytes, so 10 chars give 20
-		// bytes.
+		// Counts above long.MaxValue call ThrowBadArrayNewLength first. Each char is 2 bytes, so 10
+		// chars give 20 bytes.
 		if (_Count <= long.MaxValue)
 		{
 			return _Count * 2L;
 		}
-		aan();
+		ThrowBadArrayNewLength();
 		return _Count * 2L;
 	}
 
 	internal unsafe static char* AllocateChars(std.bw* i, ulong _Count)
 	{
-		// The byte size decides the path. For example, 2048 chars make 4096 bytes and take the aak
-		// branch, while 2047 chars make 4094 bytes and use @new.
+		// The byte size decides the path. For example, 2048 chars make 4096 bytes and take the
+		// AllocateLarge branch, while 2047 chars make 4094 bytes and use @new.
 		if (_Count > long.MaxValue)
 		{
-			aan();
+			ThrowBadArrayNewLength();
 		}
 		ulong num = _Count * 2L;
 		void* result;
 		if (num >= 4096)
 		{
-			result = aak(num);
+			result = AllocateLarge(num);
 		}
 		else
 		{
@@ -883,12 +883,12 @@ internal partial class Module1
 
 	internal unsafe static void ReleasePtr(std.eh* i)
 	{
-		aci((std.ej*)i);
+		ReleaseReference((std.ej*)i);
 	}
 
 	internal unsafe static void ReleasePtrNoDestroy(std.ej* i)
 	{
-		aci(i);
+		ReleaseReference(i);
 	}
 
 	internal unsafe static bool* ForwardBool(bool* _Arg)
@@ -904,7 +904,7 @@ internal partial class Module1
 
 	internal unsafe static void CopyPtr(std.eh* i, std.eh* _Right)
 	{
-		acy((std.ej*)i, (std.ej*)_Right);
+		CopyReference((std.ej*)i, (std.ej*)_Right);
 	}
 
 	internal unsafe static std.en* ForwardFlagTuple(std.en* _Arg)
@@ -1007,7 +1007,7 @@ internal partial class Module1
 
 	internal unsafe static void ConstructMutex(std.eg* _Obj, bool* _Arg1)
 	{
-		acd(_Obj, _Arg1);
+		MutexConstruct(_Obj, _Arg1);
 	}
 
 	internal unsafe static std.eg* ForwardMutexArg(std.eg* _Arg)
@@ -1114,7 +1114,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsModuleInitialized()
 	{
-		return sv;
+		return ModuleInitialized;
 	}
 
 	internal unsafe static void ResetProcessAttachCount()
@@ -1155,10 +1155,10 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static void InitializeDefaultDomain(LanguageSupport* i)
 	{
-		// The message is set before afc runs, so a failure inside afc is reported as a
-		// default-appdomain failure.
-		SetHandleString((fb*)i, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		afc();
+		// The message is set before InitializeDefaultDomainCore runs, so a failure inside
+		// InitializeDefaultDomainCore is reported as a default-appdomain failure.
+		SetHandleString((gcroot*)i, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		InitializeDefaultDomainCore();
 	}
 
 	[DebuggerStepThrough]
@@ -1167,7 +1167,7 @@ internal partial class Module1
 	{
 		// DomainUnload is added to the module uninitializer's handlers, so it runs on unload
 		// events.
-		SetHandleString((fb*)i, "The C++ module failed to load during registration for the unload events.\n");
+		SetHandleString((gcroot*)i, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(DomainUnload);
 	}
 
@@ -1207,13 +1207,14 @@ internal partial class Module1
 			// ResetShutdownGuard clears it.
 			if (Interlocked.Exchange(ref ShutdownGuard, 1) == 0)
 			{
-				// Whether sy reached zero is captured before the exit callbacks run, and aft runs
-				// only after them. Only the caller that drops the count to zero calls aft.
-				bool arg = Interlocked.Decrement(ref sy) == 0;
+				// Whether LoadedDomainCount reached zero is captured before the exit callbacks run,
+				// and UninitializeModule runs only after them. Only the caller that drops the count
+				// to zero calls UninitializeModule.
+				bool arg = Interlocked.Decrement(ref LoadedDomainCount) == 0;
 				RunAppExitCallbacks();
 				if (arg)
 				{
-					aft();
+					UninitializeModule();
 				}
 			}
 		}
@@ -1229,11 +1230,11 @@ internal partial class Module1
 			// This mirrors DomainUnload but has no ShutdownGuard check. Any exception thrown here
 			// is rethrown as a nested load exception that keeps the original failure as its inner
 			// exception.
-			bool arg = Interlocked.Decrement(ref sy) == 0;
+			bool arg = Interlocked.Decrement(ref LoadedDomainCount) == 0;
 			RunAppExitCallbacks();
 			if (arg)
 			{
-				aft();
+				UninitializeModule();
 			}
 		}
 		catch (Exception exception)
@@ -1250,14 +1251,14 @@ internal partial class Module1
 	internal unsafe static LanguageSupport* ConstructLanguageSupport(LanguageSupport* i)
 	{
 		// The handle allocated here must be released by DestroyLanguageSupport.
-		AllocateHandle((fb*)i);
+		AllocateHandle((gcroot*)i);
 		return i;
 	}
 
 	[SecurityCritical]
 	internal unsafe static void DestroyLanguageSupport(LanguageSupport* i)
 	{
-		FreeHandle((fb*)i);
+		FreeHandle((gcroot*)i);
 	}
 
 	[SecurityCritical]
@@ -1269,24 +1270,24 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetHandleString((fb*)i, "The C++ module failed to load.\n");
-			// The increment of sy and the setting of flag sit in the finally of an empty try
+			SetHandleString((gcroot*)i, "The C++ module failed to load.\n");
+			// The increment of LoadedDomainCount and the setting of flag sit in the finally of an empty try
 			// inside a constrained region. A thread abort cannot split them there, so flag is true
-			// exactly when sy was raised and Cleanup must undo it.
+			// exactly when LoadedDomainCount was raised and Cleanup must undo it.
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 			}
 			finally
 			{
-				Interlocked.Increment(ref sy);
+				Interlocked.Increment(ref LoadedDomainCount);
 				flag = true;
 			}
-			afq(i);
+			RunLoadStages(i);
 		}
 		catch (Exception exception)
 		{
-			// Cleanup runs only if sy was raised, so a failure before the increment does not
+			// Cleanup runs only if LoadedDomainCount was raised, so a failure before the increment does not
 			// decrement a count it never added to.
 			if (flag)
 			{
@@ -1295,7 +1296,7 @@ internal partial class Module1
 			// The message is whatever string the handle holds when the failure happens. Each stage
 			// overwrites it before starting (see InitializeDefaultDomain and
 			// InitializeUninitialization), so the exception names the last stage reached.
-			ThrowModuleLoadException(GetHandleString((fb*)i), exception);
+			ThrowModuleLoadException(GetHandleString((gcroot*)i), exception);
 		}
 		catch
 		{
@@ -1303,12 +1304,12 @@ internal partial class Module1
 			{
 				Cleanup(i, null);
 			}
-			ThrowModuleLoadException(GetHandleString((fb*)i), (Exception)null);
+			ThrowModuleLoadException(GetHandleString((gcroot*)i), (Exception)null);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static string GetHandleString(fb* i)
+	internal unsafe static string GetHandleString(gcroot* i)
 	{
 		// The slot must hold a live handle from AllocateHandle. The cast fails if the target is
 		// not a string.
@@ -1317,7 +1318,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static fb* SetHandleString(fb* i, string t)
+	internal unsafe static gcroot* SetHandleString(gcroot* i, string t)
 	{
 		GCHandle gCHandle = GCHandle.FromIntPtr(new IntPtr(*(long*)i));
 		gCHandle.Target = t;
@@ -1326,7 +1327,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeHandle(fb* i)
+	internal unsafe static void FreeHandle(gcroot* i)
 	{
 		// After the handle is freed, the slot is zeroed so that the stale handle value is not read
 		// again.
@@ -1337,7 +1338,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static fb* AllocateHandle(fb* i)
+	internal unsafe static gcroot* AllocateHandle(gcroot* i)
 	{
 		// The handle is created with a null target. SetHandleString fills it later, and the slot
 		// holds the handle as a 64-bit value.
@@ -1370,10 +1371,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void SetLockObject(object value)
 	{
-		// The stored handle is cleared before agg receives the new object, so GetLockHandle
+		// The stored handle is cleared before StoreLockObject receives the new object, so GetLockHandle
 		// returns null from this point on.
 		ManagedObjectHandle = null;
-		agg(value);
+		StoreLockObject(value);
 	}
 
 	[DebuggerStepThrough]
@@ -1382,7 +1383,7 @@ internal partial class Module1
 	internal unsafe static bool IsLockInitialized()
 	{
 		int result;
-		if (agh() != null)
+		if (GetLockObject() != null)
 		{
 			result = 1;
 		}
@@ -1411,12 +1412,12 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void RemoveLockReference()
 	{
-		// agi runs only when the count returns to exactly zero. An extra release drives the count
-		// negative, and agi is then not called.
+		// ClearLockObject runs only when the count returns to exactly zero. An extra release drives
+		// the count negative, and ClearLockObject is then not called.
 		LockRecursionCount--;
 		if (LockRecursionCount == 0)
 		{
-			agi();
+			ClearLockObject();
 		}
 	}
 
@@ -1424,14 +1425,14 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void EnterLock()
 	{
-		Monitor.Enter(agh());
+		Monitor.Enter(GetLockObject());
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal unsafe static void ExitLock()
 	{
-		Monitor.Exit(agh());
+		Monitor.Exit(GetLockObject());
 	}
 
 	[SecurityCritical]
@@ -1493,9 +1494,9 @@ internal partial class Module1
 			IntPtr intPtr = Marshal.AllocHGlobal(256);
 			// The list start is stored encoded and must pass through DecodePointer before use. End
 			// starts equal to begin, which means an empty list.
-			vf = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
-			vj = vf;
-			vg = 32uL;
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32uL;
 			num = 1;
 		}
 		// Returns 0 and leaves the list fields untouched when the lock could not be initialized.

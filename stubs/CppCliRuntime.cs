@@ -1,11 +1,11 @@
 // Stand-in: the C++/CLI runtime support types that a mixed-mode module's global functions use.
 using System;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	internal struct LanguageSupport { }
 
-	internal struct fb { }
+	internal struct gcroot { }
 
 	internal enum Progress
 	{

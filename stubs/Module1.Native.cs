@@ -5,11 +5,11 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using XD.impl;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {
-	internal static int sy;
+	internal static int LoadedDomainCount;
 
 	internal static bool sx;
 
@@ -17,13 +17,13 @@ internal partial class Module1
 
 	internal static bool ta;
 
-	internal static bool sv;
+	internal static bool ModuleInitialized;
 
-	internal unsafe static delegate*<void>* vf;
+	internal unsafe static delegate*<void>* __onexitbegin_m;
 
-	internal unsafe static delegate*<void>* vj;
+	internal unsafe static delegate*<void>* __onexitend_m;
 
-	internal static ulong vg;
+	internal static ulong __exit_list_size;
 
 	internal static uint __scrt_native_dllmain_reason;
 
@@ -33,11 +33,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void yh(WaveWriterImpl* p0);
+	internal unsafe static extern void WriterDestroy(WaveWriterImpl* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void yg(WaveWriterImpl* p0, std.bh* p1, uint p2);
+	internal unsafe static extern void WriterConstruct(WaveWriterImpl* p0, std.bh* p1, uint p2);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -45,31 +45,31 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void* aak(ulong p0);
+	internal unsafe static extern void* AllocateLarge(ulong p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void aan();
+	internal static extern void ThrowBadArrayNewLength();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void aci(std.ej* p0);
+	internal unsafe static extern void ReleaseReference(std.ej* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void acy(std.ej* p0, std.ej* p1);
+	internal unsafe static extern void CopyReference(std.ej* p0, std.ej* p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void acd(std.eg* p0, bool* p1);
+	internal unsafe static extern void MutexConstruct(std.eg* p0, bool* p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void afc();
+	internal static extern void InitializeDefaultDomainCore();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void aft();
+	internal static extern void UninitializeModule();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -93,17 +93,17 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void __ehvec_dtor(void* ptr, ulong size, ulong count, delegate*<void*, void> destructor);
 
-	internal static void agg(object value)
+	internal static void StoreLockObject(object value)
 	{
 		lockObject = value;
 	}
 
-	internal static object agh()
+	internal static object GetLockObject()
 	{
 		return lockObject;
 	}
 
-	internal static void agi()
+	internal static void ClearLockObject()
 	{
 		lockObject = null;
 	}
@@ -111,7 +111,7 @@ internal partial class Module1
 	/// <summary>
 	/// Runs the load stages in order: the default appdomain's, then registration for unload events.
 	/// </summary>
-	internal unsafe static void afq(LanguageSupport* i)
+	internal unsafe static void RunLoadStages(LanguageSupport* i)
 	{
 		if (AppDomain.CurrentDomain.IsDefaultAppDomain())
 		{
