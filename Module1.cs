@@ -368,7 +368,7 @@ internal partial class Module1
 
 	internal unsafe static void DestroyExceptionPtr(std.exception_ptr* i)
 	{
-		__ExceptionPtrDestroy((void*)i);
+		__ExceptionPtrDestroy(i);
 	}
 
 	internal unsafe static std._Iterator_base12* AssignIteratorBase(std._Iterator_base12* i, std._Iterator_base12* _Right)
@@ -460,7 +460,7 @@ internal partial class Module1
 		*(char**)i = _Ptr;
 		if (ptr != null)
 		{
-			FreeMemory((void*)ptr);
+			FreeMemory(ptr);
 		}
 	}
 
@@ -473,7 +473,7 @@ internal partial class Module1
 
 	internal unsafe static void FreeChars(std.dv* i, char* _Ptr)
 	{
-		FreeMemory((void*)_Ptr);
+		FreeMemory(_Ptr);
 	}
 
 	internal unsafe static string MarshalToString(std.ds _0, char* _from_object)
@@ -502,7 +502,7 @@ internal partial class Module1
 
 	internal unsafe static void* IntToPtr(int i)
 	{
-		return (void*)(nint)i;
+		return (void*)i;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -641,15 +641,13 @@ internal partial class Module1
 	internal unsafe static ulong* MaxOf(ulong* _Left, ulong* _Right)
 	{
 		// On a tie the left pointer is returned.
-		ulong* result = ((*_Left >= *_Right) ? _Left : _Right);
-		return result;
+		return (*_Left >= *_Right) ? _Left : _Right;
 	}
 
 	internal unsafe static ulong* MinOf(ulong* _Left, ulong* _Right)
 	{
 		// On a tie the left pointer is returned here as well.
-		ulong* result = ((*_Right >= *_Left) ? _Left : _Right);
-		return result;
+		return (*_Right >= *_Left) ? _Left : _Right;
 	}
 
 	internal static long MaxDifference()
@@ -659,8 +657,7 @@ internal partial class Module1
 
 	internal unsafe static ulong MaxStringSize(std.bh* i)
 	{
-		// This equals long.MaxValue minus one.
-		return 9223372036854775806uL;
+		return long.MaxValue - 1;
 	}
 
 	internal unsafe static void* AllocateSmall(ulong _Bytes)
@@ -841,7 +838,7 @@ internal partial class Module1
 
 	internal unsafe static void AssignChar(char* _Left, char* _Right)
 	{
-		*(short*)_Left = *(short*)_Right;
+		*_Left = *_Right;
 	}
 
 	[SpecialName]
@@ -867,7 +864,7 @@ internal partial class Module1
 		// cbId is the raw value of a native function pointer, and a delegate of type SoundBeginEnd
 		// is built over it on every call.
 		SoundBeginEnd soundBeginEnd = Marshal.GetDelegateForFunctionPointer<SoundBeginEnd>(ptr);
-		if ((MulticastDelegate)null != (MulticastDelegate)soundBeginEnd)
+		if (soundBeginEnd != null)
 		{
 			// Any exception thrown by the handler is caught and dropped here, so this method never
 			// propagates it to its caller.
@@ -1090,25 +1087,10 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsInitializationNeeded()
 	{
-		int num;
 		// Initialization is needed in two cases: aey() holds while sx is false, or aez() holds
 		// while td is false and native startup has not begun.
-		if (aey() && !sx)
-		{
-			num = 1;
-		}
-		else
-		{
-			if (aez() && !td && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
-			{
-				num = 1;
-			}
-			else
-			{
-				num = 0;
-			}
-		}
-		return (byte)num != 0;
+		return (aey() && !sx)
+			|| (aez() && !td && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1241,10 +1223,6 @@ internal partial class Module1
 		{
 			ThrowNestedModuleLoadException(innerException, exception);
 		}
-		catch
-		{
-			ThrowNestedModuleLoadException(innerException, null);
-		}
 	}
 
 	[SecurityCritical]
@@ -1298,14 +1276,6 @@ internal partial class Module1
 			// InitializeUninitialization), so the exception names the last stage reached.
 			ThrowModuleLoadException(GetHandleString((gcroot*)i), exception);
 		}
-		catch
-		{
-			if (flag)
-			{
-				Cleanup(i, null);
-			}
-			ThrowModuleLoadException(GetHandleString((gcroot*)i), (Exception)null);
-		}
 	}
 
 	[SecuritySafeCritical]
@@ -1342,7 +1312,7 @@ internal partial class Module1
 	{
 		// The handle is created with a null target. SetHandleString fills it later, and the slot
 		// holds the handle as a 64-bit value.
-		IntPtr intPtr = GCHandle.ToIntPtr(GCHandle.Alloc((object)null));
+		IntPtr intPtr = GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		*(void**)i = intPtr.ToPointer();
 		return i;
 	}
@@ -1361,8 +1331,7 @@ internal partial class Module1
 		// Returns the stored pointer as a boxed GCHandle, or null when no handle has been stored.
 		if (ManagedObjectHandle != null)
 		{
-			IntPtr intPtr = new IntPtr(ManagedObjectHandle);
-			return (ValueType)GCHandle.FromIntPtr(intPtr);
+			return GCHandle.FromIntPtr(new IntPtr(ManagedObjectHandle));
 		}
 		return null;
 	}
@@ -1382,16 +1351,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsLockInitialized()
 	{
-		int result;
-		if (GetLockObject() != null)
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return (byte)result != 0;
+		return GetLockObject() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -1485,9 +1445,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static int _initatexit_m()
 	{
-		bool flag = true;
 		int num = 0;
-		if (InitializeLock() == flag)
+		if (InitializeLock())
 		{
 			// 256 bytes hold 32 eight-byte function pointers, which matches the capacity of 32 set
 			// below.
@@ -1507,8 +1466,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_app_domain()
 	{
-		bool flag = true;
-		if (InitializeLock() == flag)
+		if (InitializeLock())
 		{
 			// This uses the same 256-byte, 32-entry layout as _initatexit_m, with encoded begin
 			// and end pointers starting equal.

@@ -8,14 +8,12 @@ namespace DigiRite
 
         private int label;
 
-        // Constructor
         public LinesPerSecItem(int label, uint samplesPerFft)
         {
             this.label = label;
             this.SamplesPerFft = samplesPerFft;
         }
 
-        // Override ToString()
         public override string ToString()
         {
             // The list box shows whatever ToString returns, so this number is the visible choice;
@@ -31,14 +29,12 @@ namespace DigiRite
 
         private string label;
 
-        // Constructor
         public HzItem(string label, uint powerOf2)
         {
             this.label = label;
             this.PowerOf2 = powerOf2;
         }
 
-        // Override ToString()
         public override string ToString()
         {
             // Only the label is displayed; PowerOf2 is carried alongside for use once the item is
