@@ -559,8 +559,8 @@ internal partial class Module1
 	internal unsafe static void* DeleteWriter(WaveWriterImpl* i, uint A_0)
 	{
 		WriterDestroy(i);
-		// WriterDestroy runs in every case. Bit 0 of A_0 additionally frees the 48-byte object, and without
-		// it the memory stays with the caller.
+		// WriterDestroy runs in every case. Bit 0 of A_0 additionally frees the 48-byte object, and
+		// without it the memory stays with the caller.
 		if ((A_0 & 1) != 0)
 		{
 			delete(i, 48uL);
@@ -668,8 +668,8 @@ internal partial class Module1
 	internal unsafe static void* AllocateBytes(ulong _Bytes)
 	{
 		void* result;
-		// Requests of 4096 bytes or more go through AllocateLarge, a request of zero returns null without
-		// allocating, and all other sizes use @new.
+		// Requests of 4096 bytes or more go through AllocateLarge, a request of zero returns null
+		// without allocating, and all other sizes use @new.
 		if (_Bytes >= 4096)
 		{
 			result = AllocateLarge(_Bytes);
@@ -1249,9 +1249,9 @@ internal partial class Module1
 		try
 		{
 			SetHandleString((gcroot*)i, "The C++ module failed to load.\n");
-			// The increment of LoadedDomainCount and the setting of flag sit in the finally of an empty try
-			// inside a constrained region. A thread abort cannot split them there, so flag is true
-			// exactly when LoadedDomainCount was raised and Cleanup must undo it.
+			// The increment of LoadedDomainCount and the setting of flag sit in the finally of an
+			// empty try inside a constrained region. A thread abort cannot split them there, so
+			// flag is true exactly when LoadedDomainCount was raised and Cleanup must undo it.
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -1265,8 +1265,8 @@ internal partial class Module1
 		}
 		catch (Exception exception)
 		{
-			// Cleanup runs only if LoadedDomainCount was raised, so a failure before the increment does not
-			// decrement a count it never added to.
+			// Cleanup runs only if LoadedDomainCount was raised, so a failure before the increment
+			// does not decrement a count it never added to.
 			if (flag)
 			{
 				Cleanup(i, exception);
@@ -1340,8 +1340,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void SetLockObject(object value)
 	{
-		// The stored handle is cleared before StoreLockObject receives the new object, so GetLockHandle
-		// returns null from this point on.
+		// The stored handle is cleared before StoreLockObject receives the new object, so
+		// GetLockHandle returns null from this point on.
 		ManagedObjectHandle = null;
 		StoreLockObject(value);
 	}
